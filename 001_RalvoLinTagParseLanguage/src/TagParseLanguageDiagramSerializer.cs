@@ -439,7 +439,7 @@ namespace RalvoLin.TagParseLanguage
 			this.Write(serializationContext, element, writer, rootElementSettings);
 		}
 
-		private static void CheckVersion(SerializationContext serializationContext, XmlReader reader)
+		internal static void CheckVersion(SerializationContext serializationContext, XmlReader reader)
 		{
 			Version dslVersion = new Version("1.0.0.0");
 			string attributeValue = reader.GetAttribute("dslVersion");

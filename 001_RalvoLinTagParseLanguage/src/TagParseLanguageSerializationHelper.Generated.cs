@@ -219,6 +219,7 @@ namespace RalvoLin.TagParseLanguage
 								// marks it Failed, so the empty-model fallback below is skipped
 								// and null is returned.
 								SerializationUtilities.AddMessage(serializationContext, SerializationMessageKind.Error, ex);
+								modelRoot = null;
 							}
 						}
 
