@@ -5,6 +5,8 @@ using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RalvoLin.TagParseLanguage.Tests
 {
 	/// <summary>Reading and writing .tpl2 files through TagParseLanguageSerializationHelper.</summary>

@@ -392,7 +392,7 @@ namespace Microsoft.VisualStudio.Modeling
 				{
 					if (item.Link.ReportsUnresolvedMonikers)
 						(resolver as SimpleMonikerResolver)?.ReportUnresolved(item.Moniker);
-					item.Link.Delete();
+					item.Link.Delete(item.Link.GetDomainRelationship().DomainRoles.Select(r => r.Id).ToArray());
 					continue;
 				}
 				ModelElement other = item.Link.GetRolePlayer(item.Role.OppositeDomainRole);
