@@ -1,0 +1,155 @@
+using System;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Linq;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
+using Microsoft.VisualStudio.Modeling.Shell;
+using Xunit;
+
+namespace RalvoLin.TagParseLanguage.Tests
+{
+	/// <summary>The package in a host that plays Visual Studio: open, save, menu commands, model explorer.</summary>
+	public class PackageTests : IDisposable
+	{
+		private readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "tpl-" + Guid.NewGuid().ToString("N"))).FullName;
+		private readonly ServiceContainer host = new ServiceContainer();
+		private readonly ErrorList errorList = new ErrorList();
+		private readonly MonitorSelectionService selection = new MonitorSelectionService();
+		private readonly TagParseLanguagePackage package = new TagParseLanguagePackage();
+
+		public PackageTests()
+		{
+			host.AddService(typeof(ErrorList), errorList);
+			host.AddService(typeof(IMonitorSelectionService), selection);
+			package.SetSite(host);
+		}
+
+		public void Dispose() => Directory.Delete(folder, true);
+
+		/// <summary>Saves the Tyre model, with its second decoder left out of the ParseMaster when asked, and opens it.</summary>
+		private TagParseLanguageDocData OpenTyre(bool secondDecoderUnused = false)
+		{
+			string file = Path.Combine(folder, "tyre.tpl2");
+			using (Store store = SerializationTests.NewStore())
+			using (Transaction t = store.TransactionManager.BeginTransaction("build"))
+			{
+				TagParse root = SerializationTests.NewTyreModel(store);
+				if (secondDecoderUnused)
+					root.ParseMaster.Decoders.Remove(root.Decoders[1]);
+				TagParseLanguageSerializationHelper.Instance.SaveModel(new SerializationResult(), root, file);
+			}
+			return Open(file);
+		}
+
+		private TagParseLanguageDocData Open(string file)
+		{
+			object view, data;
+			string caption;
+			package.EditorFactories.Single().CreateEditorInstance(file, null, VSConstants.VSITEMID_NIL, out view, out data, out caption);
+			selection.CurrentDocument = data;
+			selection.CurrentDocumentView = view;
+			return (TagParseLanguageDocData)data;
+		}
+
+		private void Invoke(CommandID id)
+		{
+			MenuCommand command = ((IMenuCommandService)package.GetService(typeof(IMenuCommandService))).FindCommand(id);
+			Assert.NotEqual(0, command.OleStatus);
+			Assert.True(command.Enabled);
+			command.Invoke();
+		}
+
+		[Fact]
+		public void InitializeRegistersEditorFactoryCommandsToolWindowAndToolbox()
+		{
+			IMenuCommandService menus = (IMenuCommandService)package.GetService(typeof(IMenuCommandService));
+			Assert.IsType<TagParseLanguageEditorFactory>(Assert.Single(package.EditorFactories));
+			Assert.All(new[] { Constants.ViewTagParseLanguageExplorerCommand, CommonModelingCommands.ValidateModel, CommonModelingCommands.Validate }, id => Assert.NotNull(menus.FindCommand(id)));
+			Assert.IsType<TagParseLanguageExplorerToolWindow>(package.GetToolWindow(typeof(TagParseLanguageExplorerToolWindow), true));
+			Assert.Equal(new[] { "ParseMasterToolToolboxItem", "DecoderToolToolboxItem", "ParseManagerToDecoderToolToolboxItem" }, package.ToolboxItems.Select(i => i.Id));
+		}
+
+		[Fact]
+		public void OpenShowsModelOnItsDiagramWithEmptyErrorList()
+		{
+			TagParseLanguageDocData document = OpenTyre();
+
+			TagParseLanguageDocView view = (TagParseLanguageDocView)selection.CurrentDocumentView;
+			Assert.True(view.IsLoaded);
+			Assert.Same(document.RootElement, view.Diagram.ModelElement);
+			Assert.Equal(new[] { "ParseManagerShape", "DecoderShape", "DecoderShape", "DecoderConnector", "DecoderConnector" }, view.Diagram.NestedChildShapes.Select(s => s.GetType().Name));
+			Assert.Empty(errorList.Items);
+		}
+
+		[Fact]
+		public void OpenOfBrokenFileListsSerializationErrorAndRefusesToOpen()
+		{
+			string file = Path.Combine(folder, "broken.tpl2");
+			File.WriteAllText(file, "<tagParse><parseMaster>");
+
+			InvalidOperationException e = Assert.Throws<InvalidOperationException>(() => Open(file));
+
+			Assert.Equal(TagParseLanguageDomainModel.SingletonResourceManager.GetString("CannotOpenDocument"), e.Message);
+			Assert.Contains(errorList.Items, i => i.Kind == "Error" && i.File == file && i.Line == 1);
+		}
+
+		[Fact]
+		public void SaveWritesModelAndDiagramThatOpenReadsBack()
+		{
+			TagParseLanguageDocData document = OpenTyre();
+			string copy = Path.Combine(folder, "copy.tpl2");
+
+			document.SaveDocument(copy);
+
+			Assert.True(File.Exists(copy + ".diagram"));
+			Assert.Equal(File.ReadAllText(copy).TrimStart('\uFEFF'), document.GetBackupText());
+			TagParseLanguageDocData reopened = Open(copy);
+			Assert.Equal(new[] { "pressure", "flat" }, ((TagParse)reopened.RootElement).Decoders.Select(d => d.DecoderName));
+			Assert.Equal(5, ((TagParseLanguageDocView)selection.CurrentDocumentView).Diagram.NestedChildShapes.Count);
+			Assert.Empty(errorList.Items);
+		}
+
+		[Fact]
+		public void ValidateCommandListsWarningForDecoderWithoutParseMaster()
+		{
+			OpenTyre(secondDecoderUnused: true);
+
+			Invoke(CommonModelingCommands.ValidateModel);
+
+			ModelingErrorListItem item = Assert.Single(errorList.Items);
+			Assert.Equal("Warning", item.Kind);
+			Assert.StartsWith("DSL0001", item.Text);
+			Assert.Contains("flat", item.File);
+		}
+
+		[Fact]
+		public void ValidateSelectionCommandValidatesOnlyTheSelectedElement()
+		{
+			TagParseLanguageDocData document = OpenTyre(secondDecoderUnused: true);
+			TagParseLanguageDocView view = (TagParseLanguageDocView)selection.CurrentDocumentView;
+			MenuCommand command = ((IMenuCommandService)package.GetService(typeof(IMenuCommandService))).FindCommand(CommonModelingCommands.Validate);
+			Assert.Equal(0, command.OleStatus & 2);
+
+			view.SelectObjects(new object[] { view.Diagram.NestedChildShapes.OfType<DecoderShape>().First() });
+			Invoke(CommonModelingCommands.Validate);
+
+			Assert.Empty(errorList.Items);
+		}
+
+		[Fact]
+		public void ExplorerCommandShowsTreeOfTheModel()
+		{
+			OpenTyre();
+
+			Invoke(Constants.ViewTagParseLanguageExplorerCommand);
+
+			TagParseLanguageExplorerToolWindow window = (TagParseLanguageExplorerToolWindow)package.GetToolWindow(typeof(TagParseLanguageExplorerToolWindow), false);
+			Assert.True(window.IsVisible);
+			ExplorerTreeNode root = Assert.Single(window.TreeContainer.RootNodes);
+			Assert.IsType<TagParse>(root.Element);
+			Assert.Equal(new[] { "ParseMaster Tyre", "Decoder pressure", "Decoder flat" }, root.Children.Select(c => c.Text));
+		}
+	}
+}
