@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Design;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell;
@@ -26,12 +27,14 @@ internal static class Program
 	{
 		if (args.Length < 2)
 		{
-			Console.Error.WriteLine("usage: tpl-host open|validate|validate-selection NAME|explorer|save [NEWFILE] FILE ...");
+			Console.Error.WriteLine("usage: tpl-host COMMAND FILE [ARGS] [--save]; commands: open, validate, validate-selection NAME, explorer, save [NEWFILE], add parsemaster|decoder, connect SOURCE TARGET, cut NAME, delete NAME, copy NAME");
 			return 2;
 		}
 		host.AddService(typeof(ErrorList), errorList);
 		host.AddService(typeof(IMonitorSelectionService), selection);
 		package = LoadPackage();
+		bool save = args.Contains("--save");
+		args = args.Where(a => a != "--save").ToArray();
 		string command = args[0], file = args[1];
 		if (!Open(file))
 			return 1;
@@ -41,11 +44,86 @@ internal static class Program
 			case "validate": Invoke(CommonModelingCommands.ValidateModel); break;
 			case "validate-selection": Select(args[2]); Invoke(CommonModelingCommands.Validate); break;
 			case "explorer": Invoke(ViewExplorer); PrintExplorer(); return 0;
-			case "save": ((ModelingDocData)selection.CurrentDocument).SaveDocument(args.Length > 2 ? System.IO.Path.GetFullPath(args[2]) : null); Console.WriteLine("saved " + ((ModelingDocData)selection.CurrentDocument).FileName); break;
+			case "save": save = false; Save(args.Length > 2 ? System.IO.Path.GetFullPath(args[2]) : null); break;
+			case "add": Add(args[2]); break;
+			case "connect": Connect(args[2], args[3]); break;
+			case "cut": Change("Cut", element => { ElementOperations.MergeDisconnect(Document.RootElement, element); element.Delete(); }, args[2]); break;
+			case "delete": Change("Delete", element => element.Delete(), args[2]); break;
+			case "copy": Copy(args[2]); break;
 			default: Console.Error.WriteLine("unknown command " + command); return 2;
 		}
+		if (save)
+			Save(null);
 		PrintDocument();
 		return 0;
+	}
+
+	private static ModelingDocData Document => (ModelingDocData)selection.CurrentDocument;
+	private static DiagramView View => ((SingleDiagramDocView)selection.CurrentDocumentView).CurrentDiagramView;
+
+	private static void Save(string newFile)
+	{
+		Document.SaveDocument(newFile);
+		Console.WriteLine("Saved " + Document.FileName + " and its .diagram");
+	}
+
+	/// <summary>Drops the ParseMaster or Decoder tool on the diagram.</summary>
+	private static void Add(string tool)
+	{
+		ModelingToolboxItem item = SelectTool(tool == "parsemaster" ? "ParseMasterToolToolboxItem" : "DecoderToolToolboxItem");
+		if (!View.Drop(item.Prototype))
+			Console.WriteLine("Refused: the " + item.DisplayName + " cannot be added to this model.");
+	}
+
+	private static ModelingToolboxItem SelectTool(string id)
+	{
+		ModelingToolboxItem item = package.ToolboxItems.Single(i => i.Id == id);
+		View.SelectToolboxItem(item);
+		return item;
+	}
+
+	/// <summary>With the connect tool, drags from the shape of one element to the shape of another.</summary>
+	private static void Connect(string source, string target)
+	{
+		SelectTool("ParseManagerToDecoderToolToolboxItem");
+		System.Windows.Forms.Cursor cursor;
+		string refusal;
+		if (!View.DragConnect(Center(source), Center(target), out cursor, out refusal))
+			Console.WriteLine("Refused: " + refusal + (cursor == System.Windows.Forms.Cursors.No ? " (the cursor over " + source + " was No)" : string.Empty));
+	}
+
+	private static PointD Center(string name)
+	{
+		ModelElement element = Find(name);
+		RectangleD bounds = View.Diagram.NestedChildShapes.OfType<NodeShape>().Single(s => s.ModelElement == element).AbsoluteBounds;
+		return new PointD(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
+	}
+
+	/// <summary>The element with the name, or for CLASS#N the Nth element of the class (elements added from the toolbox have no name).</summary>
+	private static ModelElement Find(string name)
+	{
+		string[] parts = name.Split('#');
+		IEnumerable<ModelElement> elements = Document.Store.ElementDirectory.AllElements.Where(e => !(e is ElementLink) && !(e is PresentationElement));
+		return parts.Length == 2 ? elements.Where(e => e.GetType().Name == parts[0]).ElementAt(int.Parse(parts[1]) - 1)
+			: elements.First(e => SerializationUtilities.GetElementName(e) == name);
+	}
+
+	private static void Change(string name, Action<ModelElement> change, string elementName)
+	{
+		using (Transaction transaction = Document.Store.TransactionManager.BeginTransaction(name))
+		{
+			change(Find(elementName));
+			transaction.Commit();
+		}
+	}
+
+	/// <summary>Copies the element with its copy closure, and pastes it into the model.</summary>
+	private static void Copy(string name)
+	{
+		ElementGroup group = new ElementGroup(Document.Store.DefaultPartition);
+		group.AddGraph(Find(name), true);
+		if (!View.Drop(group.CreatePrototype()))
+			Console.WriteLine("Refused: the copy of " + name + " cannot be pasted into this model.");
 	}
 
 	/// <summary>Finds the package by its GUID, as Visual Studio does from its registration, and sites it.</summary>
@@ -89,9 +167,7 @@ internal static class Program
 
 	private static void Select(string name)
 	{
-		ModelingDocView view = (ModelingDocView)selection.CurrentDocumentView;
-		ModelElement element = view.DocData.Store.ElementDirectory.AllElements.FirstOrDefault(e => !(e is ElementLink) && !(e is PresentationElement) && SerializationUtilities.GetElementName(e) == name);
-		view.SelectObjects(element == null ? new object[0] : new object[] { element });
+		((ModelingDocView)selection.CurrentDocumentView).SelectObjects(new object[] { Find(name) });
 	}
 
 	private static void PrintDocument()

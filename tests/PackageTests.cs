@@ -10,57 +10,9 @@ using Xunit;
 
 namespace RalvoLin.TagParseLanguage.Tests
 {
-	/// <summary>The package in a host that plays Visual Studio: open, save, menu commands, model explorer.</summary>
-	public class PackageTests : IDisposable
+	/// <summary>The package in its host: open, save, menu commands, model explorer.</summary>
+	public class PackageTests : PackageHost
 	{
-		private readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "tpl-" + Guid.NewGuid().ToString("N"))).FullName;
-		private readonly ServiceContainer host = new ServiceContainer();
-		private readonly ErrorList errorList = new ErrorList();
-		private readonly MonitorSelectionService selection = new MonitorSelectionService();
-		private readonly TagParseLanguagePackage package = new TagParseLanguagePackage();
-
-		public PackageTests()
-		{
-			host.AddService(typeof(ErrorList), errorList);
-			host.AddService(typeof(IMonitorSelectionService), selection);
-			package.SetSite(host);
-		}
-
-		public void Dispose() => Directory.Delete(folder, true);
-
-		/// <summary>Saves the Tyre model, with its second decoder left out of the ParseMaster when asked, and opens it.</summary>
-		private TagParseLanguageDocData OpenTyre(bool secondDecoderUnused = false)
-		{
-			string file = Path.Combine(folder, "tyre.tpl2");
-			using (Store store = SerializationTests.NewStore())
-			using (Transaction t = store.TransactionManager.BeginTransaction("build"))
-			{
-				TagParse root = SerializationTests.NewTyreModel(store);
-				if (secondDecoderUnused)
-					root.ParseMaster.Decoders.Remove(root.Decoders[1]);
-				TagParseLanguageSerializationHelper.Instance.SaveModel(new SerializationResult(), root, file);
-			}
-			return Open(file);
-		}
-
-		private TagParseLanguageDocData Open(string file)
-		{
-			object view, data;
-			string caption;
-			package.EditorFactories.Single().CreateEditorInstance(file, null, VSConstants.VSITEMID_NIL, out view, out data, out caption);
-			selection.CurrentDocument = data;
-			selection.CurrentDocumentView = view;
-			return (TagParseLanguageDocData)data;
-		}
-
-		private void Invoke(CommandID id)
-		{
-			MenuCommand command = ((IMenuCommandService)package.GetService(typeof(IMenuCommandService))).FindCommand(id);
-			Assert.NotEqual(0, command.OleStatus);
-			Assert.True(command.Enabled);
-			command.Invoke();
-		}
-
 		[Fact]
 		public void InitializeRegistersEditorFactoryCommandsToolWindowAndToolbox()
 		{

@@ -513,6 +513,47 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public ICollection<string> SelectedToolboxItemFilters { get; set; } = new List<string>();
 
 		public bool SelectedToolboxItemSupportsFilterString(string filterString) => SelectedToolboxItemFilters.Contains(filterString);
+
+		/// <summary>The user selects a toolbox item.</summary>
+		public void SelectToolboxItem(Design.ModelingToolboxItem item)
+			=> SelectedToolboxItemFilters = item.Filters.Select(f => f.FilterString).ToList();
+
+		/// <summary>The user drops a prototype on the diagram: it is merged into the element the diagram presents, if that accepts it.</summary>
+		public bool Drop(ElementGroupPrototype prototype)
+		{
+			using (Transaction transaction = Diagram.Store.TransactionManager.BeginTransaction("Drop"))
+			{
+				bool merged = ElementOperations.CanMerge(Diagram.ModelElement, prototype);
+				if (merged)
+					ElementOperations.Merge(Diagram.ModelElement, prototype);
+				transaction.Commit();
+				return merged;
+			}
+		}
+
+		/// <summary>
+		/// The user, with a connect tool selected, moves into the view, presses the mouse at one point and
+		/// releases it at another. Gives the cursor shown before the press, and why no link was made.
+		/// </summary>
+		public bool DragConnect(PointD from, PointD to, out Cursor cursorAtSource, out string refusal)
+		{
+			Diagram.OnViewMouseEnter(new DiagramPointEventArgs(DiagramClientView, from));
+			ConnectAction action = DiagramClientView.ActiveMouseAction as ConnectAction;
+			refusal = "No connect tool is selected.";
+			cursorAtSource = Cursors.Default;
+			if (action == null)
+				return false;
+			cursorAtSource = action.GetCursor(Cursors.Default, DiagramClientView, from);
+			action.MouseDown(HitShape(from));
+			return action.MouseUp(HitShape(to), out refusal);
+		}
+
+		private ShapeElement HitShape(PointD point)
+		{
+			DiagramHitTestInfo info = new DiagramHitTestInfo(DiagramClientView);
+			Diagram.DoHitTest(point, info);
+			return info.HitDiagramItem.Shape;
+		}
 	}
 
 	public class DiagramClientView
@@ -600,6 +641,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			MouseDownHitShape = null;
 			try
 			{
+				if (source == null || target == null)
+				{
+					warning = "There is no shape to connect.";
+					return false;
+				}
 				foreach (ConnectionType type in GetConnectionTypes(source, target))
 				{
 					if (!type.CanCreateConnection(source, target, ref warning))
@@ -611,6 +657,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 					}
 					return true;
 				}
+				if (string.IsNullOrEmpty(warning))
+					warning = "These shapes cannot be connected with this tool.";
 				return false;
 			}
 			finally
