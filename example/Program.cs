@@ -25,9 +25,9 @@ internal static class Program
 
 	private static int Main(string[] args)
 	{
-		if (args.Length < 2)
+		if (args.Length < (args.Length > 0 && args[0].EndsWith("register") ? 1 : 2))
 		{
-			Console.Error.WriteLine("usage: tpl-host COMMAND FILE [ARGS] [--save]; commands: open, validate, validate-selection NAME, explorer, save [NEWFILE], add parsemaster|decoder, connect SOURCE TARGET, cut NAME, delete NAME, copy NAME");
+			Console.Error.WriteLine("usage: tpl-host register|unregister, or tpl-host COMMAND FILE [ARGS] [--save]; commands: generate, transform, open, validate, validate-selection NAME, explorer, save [NEWFILE], add parsemaster|decoder, connect SOURCE TARGET, cut NAME, delete NAME, copy NAME");
 			return 2;
 		}
 		host.AddService(typeof(ErrorList), errorList);
@@ -35,7 +35,13 @@ internal static class Program
 		package = LoadPackage();
 		bool save = args.Contains("--save");
 		args = args.Where(a => a != "--save").ToArray();
-		string command = args[0], file = args[1];
+		string command = args[0], file = args.Length > 1 ? args[1] : null;
+		switch (command)
+		{
+			case "generate": return Generate(file);
+			case "transform": return Transform(file);
+			case "register": case "unregister": return Register(command == "register");
+		}
 		if (!Open(file))
 			return 1;
 		switch (command)
@@ -55,6 +61,46 @@ internal static class Program
 		if (save)
 			Save(null);
 		PrintDocument();
+		return 0;
+	}
+
+	/// <summary>Runs the custom tool TclFileCodeGenerator on the model and prints the C# it returns.</summary>
+	private static int Generate(string file)
+	{
+		Ralvolin.TagParseLanguage.CodeGenerator generator = new Ralvolin.TagParseLanguage.CodeGenerator();
+		byte[] code = generator.Generate(file);
+		if (code != null)
+			Console.Write(System.Text.Encoding.UTF8.GetString(code));
+		return PrintErrors(generator.Errors);
+	}
+
+	/// <summary>Runs a text template (Visual Studio's TextTemplatingFileGenerator) and prints its output.</summary>
+	private static int Transform(string file)
+	{
+		TextTemplatingFileGenerator generator = new TextTemplatingFileGenerator();
+		Console.Write(System.Text.Encoding.UTF8.GetString(generator.Generate(file)).TrimStart('\uFEFF'));
+		return PrintErrors(generator.Errors);
+	}
+
+	private sealed class TextTemplatingFileGenerator : Microsoft.VisualStudio.TextTemplating.VSHost.TemplatedCodeGenerator
+	{
+	}
+
+	private static int PrintErrors(System.CodeDom.Compiler.CompilerErrorCollection errors)
+	{
+		foreach (System.CodeDom.Compiler.CompilerError error in errors)
+			Console.Error.WriteLine((error.IsWarning ? "warning " : "error ") + error.ErrorNumber + ": " + error.ErrorText);
+		return errors.HasErrors ? 1 : 0;
+	}
+
+	/// <summary>Calls the generator's COM registration function and shows its registry key.</summary>
+	private static int Register(bool register)
+	{
+		const string key = @"SOFTWARE\Microsoft\VisualStudio\9.0\Generators\{fae04ec1-301f-11d3-bf4b-00c04f79efbc}\.tpl2\";
+		MethodInfo method = typeof(Ralvolin.TagParseLanguage.CodeGenerator).GetMethods().Single(m => m.GetCustomAttributes(register ? typeof(System.Runtime.InteropServices.ComRegisterFunctionAttribute) : typeof(System.Runtime.InteropServices.ComUnregisterFunctionAttribute), false).Length > 0);
+		method.Invoke(null, new object[] { typeof(Ralvolin.TagParseLanguage.CodeGenerator) });
+		using (Microsoft.Win32.RegistryKey generator = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
+			Console.WriteLine(@"HKEY_LOCAL_MACHINE\" + key + (generator == null ? ": no such key" : " = " + generator.GetValue("")));
 		return 0;
 	}
 

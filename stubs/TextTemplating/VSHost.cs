@@ -60,13 +60,13 @@ namespace Microsoft.VisualStudio.TextTemplating.VSHost
 
 		/// <summary>
 		/// Runs the content as a template whose file is the input file, so that relative paths resolve
-		/// beside it, with every directive processor registered in the generator's assembly.
+		/// beside it, with every directive processor that a loaded package registers.
 		/// Returns the output as UTF-8 with its byte-order mark.
 		/// </summary>
 		protected virtual byte[] GenerateCode(string inputFileName, string inputFileContent)
 		{
 			TemplateGenerator generator = new TemplateGenerator();
-			foreach (ProvideDirectiveProcessorAttribute processor in GetType().Assembly.GetTypes()
+			foreach (ProvideDirectiveProcessorAttribute processor in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => a.GetTypes())
 				.SelectMany(t => t.GetCustomAttributes(typeof(ProvideDirectiveProcessorAttribute), false).Cast<ProvideDirectiveProcessorAttribute>()))
 				generator.AddDirectiveProcessor(processor.Name, processor.Type.FullName, processor.Type.Assembly.Location);
 			generator.Refs.Add(typeof(ModelingTextTransformation).Assembly.Location);
