@@ -61,6 +61,17 @@ namespace RalvoLin.TagParseLanguage.Tests
 			Assert.Equal(new[] { "pressure", "flat" }, ((TagParse)reopened.RootElement).Decoders.Select(d => d.DecoderName));
 			Assert.Equal(5, ((TagParseLanguageDocView)selection.CurrentDocumentView).Diagram.NestedChildShapes.Count);
 			Assert.Empty(errorList.Items);
+
+			ShapeElement shape = View.Diagram.NestedChildShapes[0];
+			using (Transaction t = reopened.Store.TransactionManager.BeginTransaction("move"))
+			{
+				shape.AbsoluteBounds = new RectangleD(5, 5, 1.5, 1);
+				t.Commit();
+			}
+			string model = File.ReadAllText(copy);
+			reopened.SaveDiagramDocument(copy + ".diagram");
+			Assert.Contains("absoluteBounds=\"5, 5, 1.5, 1\"", File.ReadAllText(copy + ".diagram"));
+			Assert.Equal(model, File.ReadAllText(copy));
 		}
 
 		[Fact]

@@ -153,6 +153,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			OnDocumentSaved(new DocumentSavedEventArgs(oldFileName, FileName));
 		}
 
+		/// <summary>Saves the document's subordinate diagram document alone, as when its window is saved.</summary>
+		public void SaveDiagramDocument(string fileName) => SaveSubordinateFile(this, fileName);
+
 		/// <summary>The model as Visual Studio keeps it for backup and recovery.</summary>
 		public string GetBackupText() => SerializedModel;
 
