@@ -488,10 +488,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public DiagramHitTestInfo(DiagramClientView view)
 		{
-			View = view;
 		}
 
-		public DiagramClientView View { get; }
 		public DiagramItem HitDiagramItem { get; internal set; }
 	}
 

@@ -57,7 +57,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public Store Store { get; }
 		public Guid Id { get; }
-		public DomainModelInfo DomainModelInfo { get; private set; }
 
 		protected virtual Type[] GetGeneratedDomainModelTypes() => Type.EmptyTypes;
 		protected virtual DomainMemberInfo[] GetGeneratedDomainProperties() => new DomainMemberInfo[0];
@@ -74,13 +73,13 @@ namespace Microsoft.VisualStudio.Modeling
 
 		internal void Register(DomainDataDirectory directory, RuleManager rules)
 		{
-			DomainModelInfo = new DomainModelInfo(this);
+			DomainModelInfo info = new DomainModelInfo(this);
 			foreach (Type type in GetGeneratedDomainModelTypes())
 			{
 				if (typeof(Rule).IsAssignableFrom(type))
 					rules.Register(type);
 				else
-					directory.AddClass(type, DomainModelInfo);
+					directory.AddClass(type, info);
 			}
 			foreach (DomainMemberInfo property in GetGeneratedDomainProperties())
 				directory.GetDomainClass(property.ImplementationClass).AddProperty(new DomainPropertyInfo(directory.GetDomainClass(property.ImplementationClass), property.Name, property.Id, property.HandlerType));
@@ -128,8 +127,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 		internal DomainModel DomainModel { get; }
 		public Guid Id => DomainModel.Id;
-		public string Name => DomainModel.GetType().Name;
-		public Type ImplementationType => DomainModel.GetType();
 	}
 
 	public class DomainDataDirectory
@@ -144,8 +141,6 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			this.store = store;
 		}
-
-		public Store Store => store;
 
 		internal void AddClass(Type type, DomainModelInfo model)
 		{
@@ -246,8 +241,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public ReadOnlyCollection<DomainClassInfo> AllDescendants
 			=> Directory.Classes.Where(c => c != this && c.IsDerivedFrom(Id)).ToList().AsReadOnly();
-
-		public ReadOnlyCollection<DomainPropertyInfo> LocalDomainProperties => localProperties.AsReadOnly();
 
 		public ReadOnlyCollection<DomainPropertyInfo> AllDomainProperties
 			=> (BaseDomainClass == null ? localProperties : BaseDomainClass.AllDomainProperties.Concat(localProperties)).ToList().AsReadOnly();
@@ -355,10 +348,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public DomainRelationshipInfo DomainRelationship { get; }
 		public DomainClassInfo RolePlayer { get; }
 		public bool IsSource => attribute.Order == DomainRoleOrder.Source;
-		public Multiplicity Multiplicity => attribute.Multiplicity;
-		public bool PropagatesDelete => attribute.PropagatesDelete;
-		public bool PropagatesCopy => attribute.PropagatesCopy;
-		public string PropertyName => attribute.PropertyName;
 		public DomainRoleInfo OppositeDomainRole => DomainRelationship.DomainRoles.First(r => r != this);
 		/// <summary>The parent's role in an embedding relationship.</summary>
 		public bool IsEmbedding => DomainRelationship.IsEmbedding && IsSource;

@@ -57,10 +57,7 @@ namespace Microsoft.VisualStudio.Modeling
 		public SerializationException(SerializationResult result)
 			: base(string.Join(Environment.NewLine, result.Select(m => m.ToString())))
 		{
-			SerializationResult = result;
 		}
-
-		public SerializationResult SerializationResult { get; }
 	}
 
 	public class SerializationContext
@@ -252,15 +249,11 @@ namespace Microsoft.VisualStudio.Modeling
 		public MonikerKey(string key, Guid domainRelationshipId, Guid domainClassId, Store store)
 		{
 			Key = key;
-			DomainRelationshipId = domainRelationshipId;
 			DomainClassId = domainClassId;
-			Store = store;
 		}
 
 		public string Key { get; }
-		public Guid DomainRelationshipId { get; }
 		public Guid DomainClassId { get; }
-		public Store Store { get; }
 	}
 
 	public class Moniker

@@ -34,7 +34,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public ElementDirectory ElementDirectory { get; }
 		public Partition DefaultPartition { get; }
 		public bool TransactionActive => TransactionManager.CurrentTransaction != null;
-		public bool Disposed { get; private set; }
 		public ReadOnlyCollection<DomainModel> DomainModels => domainModels.AsReadOnly();
 		internal IList<Partition> Partitions => partitions;
 
@@ -71,7 +70,9 @@ namespace Microsoft.VisualStudio.Modeling
 			return chain;
 		}
 
-		public void Dispose() => Disposed = true;
+		public void Dispose()
+		{
+		}
 	}
 
 	public class Partition
@@ -113,8 +114,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public ReadOnlyCollection<T> FindElements<T>() where T : ModelElement => Elements.OfType<T>().ToList().AsReadOnly();
 
-		public ModelElement FindElement(Guid id) => Elements.FirstOrDefault(e => e.Id == id);
-
 		internal void Add(ModelElement element) => elements.Add(element);
 		internal void Remove(ModelElement element) => elements.Remove(element);
 	}
@@ -129,7 +128,6 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 
 		public Transaction CurrentTransaction { get; internal set; }
-		public bool InTransaction => CurrentTransaction != null;
 
 		public Transaction BeginTransaction(string name) => BeginTransaction(name, false);
 
@@ -172,7 +170,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public bool IsActive { get; private set; }
 		public bool IsSerializing { get; }
 		public Transaction TopLevelTransaction => Parent == null ? this : Parent.TopLevelTransaction;
-		public bool HasPendingChanges => undo.Count > 0;
 
 		internal void LogUndo(Action action)
 		{

@@ -71,19 +71,15 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	{
 		private readonly ValidationController controller;
 
-		internal ValidationContext(ValidationController controller, ValidationCategories categories)
+		internal ValidationContext(ValidationController controller)
 		{
 			this.controller = controller;
-			Categories = categories;
 		}
-
-		public ValidationCategories Categories { get; }
 
 		public void LogViolation(ViolationType type, string message, string code, params ModelElement[] elements)
 			=> controller.AddMessage(new ValidationMessage(type, message, code, elements));
 
 		public void LogError(string message, string code, params ModelElement[] elements) => LogViolation(ViolationType.Error, message, code, elements);
-		public void LogWarning(string message, string code, params ModelElement[] elements) => LogViolation(ViolationType.Warning, message, code, elements);
 		public void LogMessage(string message, string code, params ModelElement[] elements) => LogViolation(ViolationType.Message, message, code, elements);
 	}
 
@@ -138,7 +134,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 		public bool Validate(IEnumerable<ModelElement> elements, ValidationCategories categories)
 		{
 			int errorsBefore = ErrorMessages.Count();
-			ValidationContext context = new ValidationContext(this, categories);
+			ValidationContext context = new ValidationContext(this);
 			foreach (ModelElement element in elements.Distinct().ToList())
 			{
 				if (element.IsDeleted)

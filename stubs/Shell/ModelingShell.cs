@@ -119,7 +119,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public Encoding Encoding => Encoding.UTF8;
 		public IVsHierarchy Hierarchy => null;
 		public uint ItemId => VSConstants.VSITEMID_NIL;
-		public bool IsDirty { get; private set; }
 
 		protected abstract string FormatList { get; }
 		protected abstract IList<Type> GetDomainModels();
@@ -149,7 +148,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			string oldFileName = FileName;
 			Save(fileName ?? FileName);
 			FileName = fileName ?? FileName;
-			IsDirty = false;
 			OnDocumentSaved(new DocumentSavedEventArgs(oldFileName, FileName));
 		}
 
@@ -161,11 +159,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		protected virtual void OnDocumentSaved(EventArgs e)
 		{
-		}
-
-		public override void MarkDocumentChangedForBackup()
-		{
-			IsDirty = true;
 		}
 
 		protected void AddErrorListItem(ModelingErrorListItem item) => ErrorList.Get(ServiceProvider)?.Add(item);
