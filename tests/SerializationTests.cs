@@ -94,6 +94,19 @@ namespace RalvoLin.TagParseLanguage.Tests
 		}
 
 		[Fact]
+		public void UnreadablePropertyValueIsIgnoredWithWarning()
+		{
+			string file = Write("<tagParse dslVersion=\"1.0.0.0\"><parseMaster><parseMaster Id=\"9a1f5e52-4c1e-4a53-9d7a-3f5d44e1a002\" tagName=\"Tyre\" messageLength=\"nine\" /></parseMaster></tagParse>");
+			SerializationResult result = new SerializationResult();
+
+			TagParse root = Load(NewStore(), file, result);
+
+			Assert.False(result.Failed);
+			Assert.Contains(result, m => m.Kind == SerializationMessageKind.Warning && m.Message.Contains("'nine' of messageLength"));
+			Assert.Equal(("Tyre", 25), (root.ParseMaster.TagName, root.ParseMaster.MessageLength));
+		}
+
+		[Fact]
 		public void BrokenXmlFailsAndGivesNoRoot()
 		{
 			string file = Write("<tagParse dslVersion=\"1.0.0.0\"><parseMaster>");

@@ -124,8 +124,9 @@ namespace Microsoft.VisualStudio.Modeling
 				result = (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(value);
 				return true;
 			}
-			catch (Exception e) when (e is FormatException || e is ArgumentException || e is NotSupportedException || e is OverflowException)
+			catch (Exception)
 			{
+				// Type converters report a value they cannot read as a plain Exception.
 				result = default(T);
 				return false;
 			}
