@@ -124,9 +124,8 @@ namespace Microsoft.VisualStudio.Modeling
 				result = (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(value);
 				return true;
 			}
-			catch (Exception)
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is NotSupportedException || e is OverflowException)
 			{
-				// Type converters report a value they cannot read as a plain Exception.
 				result = default(T);
 				return false;
 			}
