@@ -204,7 +204,7 @@ internal static class Program
 	private static void Invoke(CommandID id)
 	{
 		MenuCommand command = ((IMenuCommandService)package.GetService(typeof(IMenuCommandService))).FindCommand(id);
-		int status = command.OleStatus;
+		_ = command.OleStatus; // the shell asks for the status first, which runs the command's status handler
 		if (command.Enabled && command.Visible)
 			command.Invoke();
 		else
