@@ -11,10 +11,7 @@ namespace Microsoft.VisualStudio.Modeling.Design
 	{
 		public DisplayNameResourceAttribute(string resourceId, Type resourceType, string resourceName)
 		{
-			ResourceId = resourceId;
 		}
-
-		public string ResourceId { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Enum)]
@@ -22,10 +19,7 @@ namespace Microsoft.VisualStudio.Modeling.Design
 	{
 		public DescriptionResourceAttribute(string resourceId, Type resourceType, string resourceName)
 		{
-			ResourceId = resourceId;
 		}
-
-		public string ResourceId { get; }
 	}
 
 	/// <summary>A toolbox item; dropping it on a diagram merges its prototype, or starts its connect tool.</summary>
@@ -34,21 +28,13 @@ namespace Microsoft.VisualStudio.Modeling.Design
 		public ModelingToolboxItem(string id, int position, string displayName, Bitmap bitmap, string tabNameId, string tabName, string helpKeyword, string tooltip, ElementGroupPrototype prototype, ToolboxItemFilterAttribute[] filters)
 		{
 			Id = id;
-			Position = position;
 			DisplayName = displayName;
-			Bitmap = bitmap;
-			TabName = tabName;
-			Tooltip = tooltip;
 			Prototype = prototype;
 			Filters = filters;
 		}
 
 		public string Id { get; }
-		public int Position { get; }
 		public string DisplayName { get; }
-		public Bitmap Bitmap { get; }
-		public string TabName { get; }
-		public string Tooltip { get; }
 		public ElementGroupPrototype Prototype { get; }
 		public ToolboxItemFilterAttribute[] Filters { get; }
 	}

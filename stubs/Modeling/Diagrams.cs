@@ -574,11 +574,9 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public DiagramPointEventArgs(DiagramClientView view, PointD point)
 		{
 			DiagramClientView = view;
-			MousePosition = point;
 		}
 
 		public DiagramClientView DiagramClientView { get; }
-		public PointD MousePosition { get; }
 	}
 
 	public class PaintFeedbackArgs

@@ -34,7 +34,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public ElementDirectory ElementDirectory { get; }
 		public Partition DefaultPartition { get; }
 		public bool TransactionActive => TransactionManager.CurrentTransaction != null;
-		public ReadOnlyCollection<DomainModel> DomainModels => domainModels.AsReadOnly();
 		internal IList<Partition> Partitions => partitions;
 
 		public void LoadDomainModels(params Type[] domainModelTypes)

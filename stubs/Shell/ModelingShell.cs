@@ -108,11 +108,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected ModelingDocData(IServiceProvider serviceProvider, Guid editorFactoryId)
 		{
 			ServiceProvider = serviceProvider;
-			EditorFactoryId = editorFactoryId;
 		}
 
 		protected IServiceProvider ServiceProvider { get; }
-		public Guid EditorFactoryId { get; }
 		public Store Store { get; private set; }
 		public string FileName { get; private set; }
 		public ModelElement RootElement { get; private set; }
