@@ -50,6 +50,9 @@ namespace RalvoLin.TagParseLanguage.Tests
 			Assert.All(added, d => Assert.True(Connect(Root.ParseMaster, d, out Cursor cursor, out string refusal), refusal));
 			Assert.Equal(4, View.Diagram.NestedChildShapes.OfType<DecoderConnector>().Count());
 
+			ElementGroup whole = new ElementGroup(Root.Partition);
+			whole.AddGraph(Root, true);
+			Assert.Equal(6, whole.CreatePrototype().ProtoElements.Count);
 			ElementGroup copy = new ElementGroup(Root.Partition);
 			copy.AddGraph(added[0], true);
 			Assert.True(DiagramView.Drop(copy.CreatePrototype()));

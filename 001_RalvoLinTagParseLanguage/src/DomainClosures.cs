@@ -156,9 +156,9 @@ namespace RalvoLin.TagParseLanguage
 				throw new global::System.ArgumentNullException("sourceRoleInfo");
 			}
 			// Unlike the delete filter, this one also filters links. A link is walked only when
-			// the source element's role in it is one of the two registered ids; otherwise the
+			// the role opposite the source element is one of the two registered ids; otherwise the
 			// answer is DoNotCare.
-			return DomainRoles.Contains(sourceRoleInfo.Id) ? DslModeling::VisitorFilterResult.Yes : DslModeling::VisitorFilterResult.DoNotCare;
+			return DomainRoles.Contains(sourceRoleInfo.OppositeDomainRole.Id) ? DslModeling::VisitorFilterResult.Yes : DslModeling::VisitorFilterResult.DoNotCare;
 		}
 		/// <summary>
 		/// Determine whether a relationship role player should be visited.
