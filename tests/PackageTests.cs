@@ -6,6 +6,7 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Shell;
+using Microsoft.VisualStudio.TextTemplating.VSHost;
 using Xunit;
 
 namespace RalvoLin.TagParseLanguage.Tests
@@ -21,6 +22,7 @@ namespace RalvoLin.TagParseLanguage.Tests
 			Assert.All(new[] { Constants.ViewTagParseLanguageExplorerCommand, CommonModelingCommands.ValidateModel, CommonModelingCommands.Validate }, id => Assert.NotNull(menus.FindCommand(id)));
 			Assert.IsType<TagParseLanguageExplorerToolWindow>(package.GetToolWindow(typeof(TagParseLanguageExplorerToolWindow), true));
 			Assert.Equal(new[] { "ParseMasterToolToolboxItem", "DecoderToolToolboxItem", "ParseManagerToDecoderToolToolboxItem" }, package.ToolboxItems.Select(i => i.Id));
+			Assert.Single(package.GetType().GetCustomAttributes(typeof(ProvideCodeGeneratorAttribute), false).Cast<ProvideCodeGeneratorAttribute>(), a => a.Type == typeof(Ralvolin.TagParseLanguage.CodeGenerator) && a.Name == "TclFileCodeGenerator");
 		}
 
 		[Fact]

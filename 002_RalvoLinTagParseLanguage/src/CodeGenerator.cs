@@ -39,6 +39,7 @@ namespace Ralvolin.TagParseLanguage
                              @"\" + GeneratorExtension + @"\";
 			key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(keyname);
 			key.SetValue("", GeneratorName);
+			key.Close();
         }
 
         [ComUnregisterFunction]

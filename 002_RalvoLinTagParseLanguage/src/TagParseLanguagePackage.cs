@@ -84,6 +84,8 @@ namespace RalvoLin.TagParseLanguage
 	[ProvideToolboxItems(1)]
 	// Register directive processor
 	[ProvideDirectiveProcessor(typeof(RalvoLin.TagParseLanguage.TagParseLanguageDirectiveProcessor), "TagParseLanguageDirectiveProcessor", "A directive processor that provides access to TagParseLanguage files")]
+	// Register the code generator for tag parse files
+	[ProvideCodeGenerator(typeof(Ralvolin.TagParseLanguage.CodeGenerator), "TclFileCodeGenerator", "Generates tag parsers", true, ProjectSystem = "{fae04ec1-301f-11d3-bf4b-00c04f79efbc}")]
 	[System.Runtime.InteropServices.Guid("6820C7C3-6253-466f-B44E-90A8B7EDEB02")]
 	internal sealed class TagParseLanguagePackage : TagParseLanguagePackageBase
 	{
@@ -93,8 +95,6 @@ namespace RalvoLin.TagParseLanguage
 
 namespace Ralvolin.TagParseLanguage
 {
-	// Register the code generator for tag parse files
-	[ProvideCodeGenerator(typeof(CodeGenerator), "TclFileCodeGenerator", "Generates tag parsers", true, ProjectSystem = "{fae04ec1-301f-11d3-bf4b-00c04f79efbc}")]
 	internal sealed class TagParseLanguagePackage
 	{
 	}
