@@ -94,21 +94,21 @@ namespace RalvoLin.TagParseLanguage
 				ModelElement modelElement = this.PrimarySelection as ModelElement;
 				if (modelElement != null)
 				{
-					string modelElementHelpKeyword = ((TagParseLanguageHelpKeywordHelperBase)TagParseLanguageHelpKeywordHelper.Instance).GetHelpKeyword(modelElement);
-					PresentationElement presentatioElement = this.PrimarySelection as PresentationElement;
-					if (presentatioElement != null)
+					string modelElementHelpKeyword = TagParseLanguageHelpKeywordHelper.Instance.GetHelpKeyword(modelElement);
+					PresentationElement presentationElement = this.PrimarySelection as PresentationElement;
+					if (presentationElement != null)
 					{
-						modelElement = presentatioElement.ModelElement;
+						modelElement = presentationElement.ModelElement;
 						if (modelElement != null)
 						{
-							string presentatioElementHelpKeyword = ((TagParseLanguageHelpKeywordHelperBase)TagParseLanguageHelpKeywordHelper.Instance).GetHelpKeyword(modelElement);
+							string presentationElementHelpKeyword = TagParseLanguageHelpKeywordHelper.Instance.GetHelpKeyword(modelElement);
 							if (string.IsNullOrEmpty(modelElementHelpKeyword))
 							{
-								modelElementHelpKeyword = presentatioElementHelpKeyword;
+								modelElementHelpKeyword = presentationElementHelpKeyword;
 							}
-							else if (!string.IsNullOrEmpty(presentatioElementHelpKeyword) && this.SelectionHelpService != null)
+							else if (!string.IsNullOrEmpty(presentationElementHelpKeyword) && this.SelectionHelpService != null)
 							{
-								this.SelectionHelpService.AddContextAttribute(string.Empty, presentatioElementHelpKeyword, HelpKeywordType.GeneralKeyword);
+								this.SelectionHelpService.AddContextAttribute(string.Empty, presentationElementHelpKeyword, HelpKeywordType.GeneralKeyword);
 							}
 						}
 					}

@@ -302,7 +302,7 @@ namespace RalvoLin.TagParseLanguage
 		/// </summary>
 		protected virtual string DiagramExtension
 		{
-			get { return ".diagram"; }
+			get { return Constants.DefaultDiagramExtension; }
 		}
 		/// <summary>
 		/// Return the model text

@@ -42,7 +42,7 @@ namespace RalvoLin.TagParseLanguage
 	/// The EditorFactory implementation for the TagParseLanguageEditorFactory
 	/// </summary>
 	// The following Guid is used to register EditorFactory with the shell
-	[Guid("dee20f4b-045c-420e-9e35-5331663865aa")]
+	[Guid(Constants.TagParseLanguageEditorFactoryId)]
 	internal class TagParseLanguageEditorFactory : TagParseLanguageEditorFactoryBase
 	{
 		/// <summary>TagParseLanguage editor factory constructor</summary>

@@ -24,13 +24,13 @@ namespace RalvoLin.TagParseLanguage
 	[ProvideEditorFactoryAttribute(typeof(TagParseLanguageEditorFactory), 103, TrustLevel = __VSEDITORTRUSTLEVEL.ETL_AlwaysTrusted)]
 	[ProvideToolWindowAttribute(typeof(TagParseLanguageExplorerToolWindow), MultiInstances = false, Orientation = ToolWindowOrientation.Right, Style = VsDockStyle.Tabbed, Window = "{3ae79031-e1bc-11d0-8f78-00a0c9110057}")]
 	// The following attributes allow the tool window to show up automatically while a document is being edited, but not otherwise.
-	[ProvideToolWindowVisibility(typeof(TagParseLanguageExplorerToolWindow), "dee20f4b-045c-420e-9e35-5331663865aa" /*TagParseLanguage editor factory*/)]
+	[ProvideToolWindowVisibility(typeof(TagParseLanguageExplorerToolWindow), Constants.TagParseLanguageEditorFactoryId)]
 	// The following attributes handle file extension association for this editor, along with displaying the document tab icon
-	[ProvideRelatedFileAttribute(".tpl2", ".diagram", ProjectSystem = "{fae04ec0-301f-11d3-bf4b-00c04f79efbc}", FileOptions = RelatedFileType.EditType)]
-	[ProvideRelatedFileAttribute(".tpl2", ".diagram", ProjectSystem = "{f184b08f-c81c-45f6-a57f-5abd9991f28f}", FileOptions = RelatedFileType.EditType)]
+	[ProvideRelatedFileAttribute("." + Constants.DesignerFileExtension, Constants.DefaultDiagramExtension, ProjectSystem = "{fae04ec0-301f-11d3-bf4b-00c04f79efbc}", FileOptions = RelatedFileType.EditType)]
+	[ProvideRelatedFileAttribute("." + Constants.DesignerFileExtension, Constants.DefaultDiagramExtension, ProjectSystem = "{f184b08f-c81c-45f6-a57f-5abd9991f28f}", FileOptions = RelatedFileType.EditType)]
 	[RegisterAsDslToolsEditor]
 	[ProvideEditorExtensionAttribute(/* editor type*/ typeof(TagParseLanguageEditorFactory),
-	/* Extension of asset for which editor type is called */ ".tpl2",
+	/* Extension of asset for which editor type is called */ "." + Constants.DesignerFileExtension,
 	/* Editor registry property value, using IDB_VSPACKAGEICONS+101 resource*/ 32)]
 	internal abstract class TagParseLanguagePackageBase : ModelingPackage
 	{
@@ -76,7 +76,7 @@ namespace RalvoLin.TagParseLanguage
 		}
 		#endregion
 	}
-	#endregion // DocumentPackageBase class
+	#endregion // TagParseLanguagePackageBase class
 
 	#region TagParseLanguagePackage class
 	[ProvideMenuResource("1000.ctmenu", 1)]
@@ -86,7 +86,7 @@ namespace RalvoLin.TagParseLanguage
 	[ProvideDirectiveProcessor(typeof(RalvoLin.TagParseLanguage.TagParseLanguageDirectiveProcessor), "TagParseLanguageDirectiveProcessor", "A directive processor that provides access to TagParseLanguage files")]
 	// Register the code generator for tag parse files
 	[ProvideCodeGenerator(typeof(Ralvolin.TagParseLanguage.CodeGenerator), "TclFileCodeGenerator", "Generates tag parsers", true, ProjectSystem = "{fae04ec1-301f-11d3-bf4b-00c04f79efbc}")]
-	[System.Runtime.InteropServices.Guid("6820C7C3-6253-466f-B44E-90A8B7EDEB02")]
+	[System.Runtime.InteropServices.Guid(Constants.TagParseLanguagePackageId)]
 	internal sealed class TagParseLanguagePackage : TagParseLanguagePackageBase
 	{
 	}

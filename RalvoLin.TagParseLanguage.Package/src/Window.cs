@@ -27,7 +27,7 @@ namespace RalvoLin.TagParseLanguage
 		{
 			get
 			{
-				System.Resources.ResourceManager resManager = TagParseLanguageDomainModel.SingletonResourceManager;	return resManager.GetString("ModelExplorerTitle");
+				return TagParseLanguageDomainModel.SingletonResourceManager.GetString("ModelExplorerTitle");
 			}
 		}
 		/// <summary>
@@ -71,7 +71,7 @@ namespace RalvoLin.TagParseLanguage
                 ModelElement modelElement = this.PrimarySelection as ModelElement;
                 if (modelElement != null)
                 {
-                    string helpkeyword = ((TagParseLanguageHelpKeywordHelperBase)TagParseLanguageHelpKeywordHelper.Instance).GetHelpKeyword(modelElement);
+                    string helpkeyword = TagParseLanguageHelpKeywordHelper.Instance.GetHelpKeyword(modelElement);
                     if (!string.IsNullOrEmpty(helpkeyword) && this.SelectionHelpService != null)
                     {
                         this.SelectionHelpService.AddContextAttribute(string.Empty, helpkeyword, HelpKeywordType.F1Keyword);
@@ -84,7 +84,7 @@ namespace RalvoLin.TagParseLanguage
     /// <summary>
     /// Tag Parse Language ToolWindow host for the explorer.
     /// </summary>
-    [System.Runtime.InteropServices.Guid("87d171ed-abe1-4b4d-afa1-cf329d20b92e")]
+    [System.Runtime.InteropServices.Guid(Constants.TagParseLanguageModelExplorerToolWindowId)]
 	internal class TagParseLanguageExplorerToolWindow : TagParseLanguageExplorerToolWindowBase
 	{
 		/// <summary>
