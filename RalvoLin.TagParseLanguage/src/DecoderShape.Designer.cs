@@ -129,9 +129,9 @@ namespace RalvoLin.TagParseLanguage
 		protected override void InitializeResources(DslDiagram::StyleSet classStyleSet)
 		{
 			base.InitializeResources(classStyleSet);
-			DslDiagram::BrushSettings _shapebrush = new DslDiagram::BrushSettings();
-			_shapebrush.Color = global::System.Drawing.Color.FromKnownColor(global::System.Drawing.KnownColor.Blue);
-			classStyleSet.OverrideBrush(DslDiagram::DiagramBrushes.ShapeBackground, _shapebrush);
+			DslDiagram::BrushSettings backgroundBrushSettings = new DslDiagram::BrushSettings();
+			backgroundBrushSettings.Color = global::System.Drawing.Color.FromKnownColor(global::System.Drawing.KnownColor.Blue);
+			classStyleSet.OverrideBrush(DslDiagram::DiagramBrushes.ShapeBackground, backgroundBrushSettings);
 		}
 		#endregion
 
@@ -169,14 +169,14 @@ namespace RalvoLin.TagParseLanguage
 		protected override void InitializeShapeFields(global::System.Collections.Generic.IList<DslDiagram::ShapeField> shapeFields)
 		{
 			base.InitializeShapeFields(shapeFields);
-			DslDiagram::TextField _decoder = new DslDiagram::TextField("Decoder");
-			_decoder.DefaultText = global::RalvoLin.TagParseLanguage.TagParseLanguageDomainModel.SingletonResourceManager.GetString("DecoderShapeDecoderDefaultText");
-			_decoder.DefaultFocusable = true;
-			_decoder.DefaultAutoSize = true;
-			_decoder.AnchoringBehavior.MinimumHeightInLines = 1F;
-			_decoder.AnchoringBehavior.MinimumWidthInCharacters = 1F;
-			_decoder.DefaultAccessibleState = global::System.Windows.Forms.AccessibleStates.Invisible;
-			shapeFields.Add(_decoder);
+			DslDiagram::TextField decoderTextField = new DslDiagram::TextField("Decoder");
+			decoderTextField.DefaultText = global::RalvoLin.TagParseLanguage.TagParseLanguageDomainModel.SingletonResourceManager.GetString("DecoderShapeDecoderDefaultText");
+			decoderTextField.DefaultFocusable = true;
+			decoderTextField.DefaultAutoSize = true;
+			decoderTextField.AnchoringBehavior.MinimumHeightInLines = 1F;
+			decoderTextField.AnchoringBehavior.MinimumWidthInCharacters = 1F;
+			decoderTextField.DefaultAccessibleState = global::System.Windows.Forms.AccessibleStates.Invisible;
+			shapeFields.Add(decoderTextField);
 		}
 		#endregion
 
@@ -187,9 +187,9 @@ namespace RalvoLin.TagParseLanguage
 		protected override void InitializeDecorators(global::System.Collections.Generic.IList<DslDiagram::ShapeField> shapeFields, global::System.Collections.Generic.IList<DslDiagram::Decorator> decorators)
 		{
 			base.InitializeDecorators(shapeFields, decorators);
-			DslDiagram::ShapeField _decoder = DslDiagram::ShapeElement.FindShapeField(shapeFields, "Decoder");
-			DslDiagram::Decorator _decoratorTemp = new DslDiagram::ShapeDecorator(_decoder, DslDiagram::ShapeDecoratorPosition.InnerTopLeft, DslDiagram::PointD.Empty);
-			decorators.Add(_decoratorTemp);
+			DslDiagram::ShapeField decoderTextField = DslDiagram::ShapeElement.FindShapeField(shapeFields, "Decoder");
+			DslDiagram::Decorator decoderTextDecorator = new DslDiagram::ShapeDecorator(decoderTextField, DslDiagram::ShapeDecoratorPosition.InnerTopLeft, DslDiagram::PointD.Empty);
+			decorators.Add(decoderTextDecorator);
 		}
 		#endregion
 

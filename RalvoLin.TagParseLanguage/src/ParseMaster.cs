@@ -301,7 +301,7 @@ namespace RalvoLin.TagParseLanguage
 	    [global::Microsoft.VisualStudio.Modeling.Validation.ValidationMethod(global::Microsoft.VisualStudio.Modeling.Validation.ValidationCategories.Open | global::Microsoft.VisualStudio.Modeling.Validation.ValidationCategories.Save | global::Microsoft.VisualStudio.Modeling.Validation.ValidationCategories.Load)]
 		private void CheckForGap(global::Microsoft.VisualStudio.Modeling.Validation.ValidationContext vc)
 	    {
-	    	System.Linq.IOrderedEnumerable<Decoder> decoders = Decoders.Cast<Decoder>().OrderBy(dec => dec.StartPoint);
+	    	System.Linq.IOrderedEnumerable<Decoder> decoders = Decoders.OrderBy(dec => dec.StartPoint);
 	    	if (!decoders.Any())
 	    		return;
 	    	Decoder prev_decoder = decoders.First();

@@ -199,7 +199,7 @@ namespace RalvoLin.TagParseLanguage
 				// the link is removed.
 				foreach (var relationship in TagParseHasDecoders.GetLinks(this, (sourceElement as Decoder)))
 				{
-					((global::Microsoft.VisualStudio.Modeling.ModelElement)((global::System.Object)relationship)).Delete(TagParseHasDecoders.TagParseDomainRoleId, TagParseHasDecoders.DecoderDomainRoleId);
+					relationship.Delete(TagParseHasDecoders.TagParseDomainRoleId, TagParseHasDecoders.DecoderDomainRoleId);
 				}
 			}
 			else if (sourceElement as ParseMaster != null)
@@ -208,7 +208,7 @@ namespace RalvoLin.TagParseLanguage
 				// in place.
 				foreach (var relationship in TagParseHasParseMaster.GetLinks(this, (sourceElement as ParseMaster)))
 				{
-					((global::Microsoft.VisualStudio.Modeling.ModelElement)((global::System.Object)relationship)).Delete(TagParseHasParseMaster.TagParseDomainRoleId, TagParseHasParseMaster.ParseMasterDomainRoleId);
+					relationship.Delete(TagParseHasParseMaster.TagParseDomainRoleId, TagParseHasParseMaster.ParseMasterDomainRoleId);
 				}
 			}
 			else

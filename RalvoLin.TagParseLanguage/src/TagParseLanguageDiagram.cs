@@ -31,7 +31,7 @@ namespace RalvoLin.TagParseLanguage
 		/// <summary>
 		/// Toolbox filters that enable the tools of this diagram.
 		/// </summary>
-		private static ToolboxItemFilterAttribute[] toolboxFilters = new ToolboxItemFilterAttribute[] { new ToolboxItemFilterAttribute("TagParseLanguage.1.0", ToolboxItemFilterType.Require) };
+		private static ToolboxItemFilterAttribute[] toolboxFilters = new ToolboxItemFilterAttribute[] { new ToolboxItemFilterAttribute(TagParseLanguageToolboxHelperBase.ToolboxFilterString, ToolboxItemFilterType.Require) };
 
 		#endregion
 
@@ -247,8 +247,7 @@ namespace RalvoLin.TagParseLanguage
 			}
 			if (element is ParseMasterReferencesDecoders)
 			{
-				DecoderConnector connector = new DecoderConnector(Partition);
-				return connector;
+				return new DecoderConnector(Partition);
 			}
 			return base.CreateChildShape(element);
 		}
@@ -283,7 +282,7 @@ namespace RalvoLin.TagParseLanguage
 				MouseAction connectAction = null;
 				// A custom action is required only if the active toolbox tool supports the filter string we 
 				// want to support. Otherwise, we just return null and let the default action do its thing.
-				if (diagramView.SelectedToolboxItemSupportsFilterString("ParseManagerToDecoderTool.1.0"))
+				if (diagramView.SelectedToolboxItemSupportsFilterString(TagParseLanguageToolboxHelperBase.ParseManagerToDecoderToolFilterString))
 				{
 					// We do not auto-create support for any removes on deactivation
 					// since this action does not add shapes to the diagram
