@@ -204,12 +204,12 @@ namespace RalvoLin.TagParseLanguage
 									// A second lookup by the instance's own class id picks the
 									// serializer of the exact class created, which may be a
 									// subclass of TagParse with extra properties to read.
-									DomainClassXmlSerializer rootSerializer = Directory.GetSerializer((modelRoot.GetDomainClass()).Id);
+									DomainClassXmlSerializer rootSerializer = Directory.GetSerializer(modelRoot.GetDomainClass().Id);
 									Debug.Assert(rootSerializer != null, "Cannot find serializer for " + modelRoot.GetDomainClass().Name + "!");
 									// ReadRootElement reads the attributes and children of the
 									// root element; the schemaResolver passed here is the
 									// caller's, and it may be null.
-									rootSerializer.ReadRootElement(serializationContext, (ModelElement)modelRoot, reader, schemaResolver);
+									rootSerializer.ReadRootElement(serializationContext, modelRoot, reader, schemaResolver);
 									}
 								}
 							}
@@ -363,7 +363,7 @@ namespace RalvoLin.TagParseLanguage
 
 			// The serializer is chosen by the root's own class id, so a subclass of TagParse is
 			// written with its own serializer.
-			DomainClassXmlSerializer serializer = Directory.GetSerializer((modelRoot.GetDomainClass()).Id);
+			DomainClassXmlSerializer serializer = Directory.GetSerializer(modelRoot.GetDomainClass().Id);
 			Debug.Assert(serializer != null, "Cannot find serializer for " + modelRoot.GetDomainClass().Name + "!");
 
 			if (serializer != null)
@@ -392,7 +392,7 @@ namespace RalvoLin.TagParseLanguage
 					{
 			// The whole model below the root is written through the directory's serializers, and
 			// problems are recorded in serializationResult, not thrown.
-			serializer.WriteRootElement(serializationContext, (ModelElement)modelRoot, xmlWriter);
+			serializer.WriteRootElement(serializationContext, modelRoot, xmlWriter);
 					}
 				}
 			}
@@ -427,10 +427,10 @@ namespace RalvoLin.TagParseLanguage
 			// class.
 			MemoryStream memoryStream = new MemoryStream();
 
-			// The cast to ModelElement reaches GetDomainClass, so a subclass of the diagram is
-			// written with its own serializer.
-			DomainClassXmlSerializer serializer = Directory.GetSerializer(((ModelElement)diagram).GetDomainClass().Id);
-			Debug.Assert(serializer != null, "Cannot find serializer for " + ((ModelElement)diagram).GetDomainClass().Name + "!");
+			// The serializer is chosen by the diagram's own class id, so a subclass of the diagram
+			// is written with its own serializer.
+			DomainClassXmlSerializer serializer = Directory.GetSerializer(diagram.GetDomainClass().Id);
+			Debug.Assert(serializer != null, "Cannot find serializer for " + diagram.GetDomainClass().Name + "!");
 		
 			if (serializer != null)
 			{
@@ -452,7 +452,7 @@ namespace RalvoLin.TagParseLanguage
 					{
 			// Shapes and connectors are written under the diagram root; problems are recorded in
 			// serializationResult.
-			serializer.WriteRootElement(serializationContext, (ModelElement)diagram, xmlWriter);
+			serializer.WriteRootElement(serializationContext, diagram, xmlWriter);
 					}
 				}
 			}
@@ -638,9 +638,9 @@ namespace RalvoLin.TagParseLanguage
 										{
 										// Picks the serializer of the diagram's exact class, so a
 										// subclass reads its own extra data.
-										DomainClassXmlSerializer diagramSerializer = Directory.GetSerializer(((ModelElement)diagram).GetDomainClass().Id);
-										Debug.Assert(diagramSerializer != null, "Cannot find serializer for " + ((ModelElement)diagram).GetDomainClass().Name + "!");
-											diagramSerializer.ReadRootElement(serializationContext, (ModelElement)diagram, reader, schemaResolver);
+										DomainClassXmlSerializer diagramSerializer = Directory.GetSerializer(diagram.GetDomainClass().Id);
+										Debug.Assert(diagramSerializer != null, "Cannot find serializer for " + diagram.GetDomainClass().Name + "!");
+											diagramSerializer.ReadRootElement(serializationContext, diagram, reader, schemaResolver);
 										}
 									}
 								}
@@ -969,7 +969,7 @@ namespace RalvoLin.TagParseLanguage
 			{
 				// Disposed in finally, so the buffer is released even if decoding throws.
 				if (memoryStream != null)
-					((IDisposable)memoryStream).Dispose();
+					memoryStream.Dispose();
 			}
 			return returnXml;
 		}
