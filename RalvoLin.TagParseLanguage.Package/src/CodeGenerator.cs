@@ -21,7 +21,7 @@ namespace Ralvolin.TagParseLanguage
             {
                 return null;
             }
-            InputFileContent = ASCIIEncoding.UTF8.GetString(RalvoLin.TagParseLanguage.CodeGeneration.TagParseResources.TagParseGenerator);
+            InputFileContent = Encoding.UTF8.GetString(RalvoLin.TagParseLanguage.CodeGeneration.TagParseResources.TagParseGenerator);
             InputFileContent = InputFileContent.Replace("%INPUTFILENAME%", InputFileName);
 			byte[]  bytes = base.GenerateCode(InputFileName, InputFileContent);
 
